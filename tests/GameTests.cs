@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+    public GameTests()
+    {
+        Application.loader = Scene.Load;
+        Application.LoadLevel("scenes01");
+    }
+
+    static Animator Animator => Scene.Player.GetComponent<Animator>();
+
+    [Fact]
+    public void StillTouchChargesUpToMaxAndReleaseLaunches()
+    {
+        Scene.Run("hold 5");
+        Assert.Equal(5, Animator.GetFloat("IsPressure"));
+        Scene.Run("hold 10");
+        Assert.Equal(10, Animator.GetFloat("IsPressure"));
+        Scene.Run("wait 1");
+        Assert.Equal(new Vector3(0, 0, 13), Scene.Player.GetComponent<Rigidbody>().velocity);
+        Assert.False(Animator.GetBool("OnGround"));
+        Scene.Run("hit Ground");
+        Scene.Run("hold 2");
+        Scene.Run("move 1");
+        Assert.Equal(new Vector3(0, 0, 5), Scene.Player.GetComponent<Rigidbody>().velocity);
+    }
+
+    [Fact]
+    public void LandingSpawnsPlatformAheadMovesCameraAndScores()
+    {
+        int score = 0;
+        for (int i = 0; i < 20; i++)
+        {
+            Vector3 from = Scene.Platform().transform.position, camera = Camera.main.transform.position;
+            Scene.Run("hit Ground");
+            GameObject platform = Scene.Platform();
+            float z = platform.transform.position.z - from.z;
+            Assert.Equal("Ground", platform.name);
+            Assert.InRange(z, 10, 19);
+            Assert.Equal(camera + new Vector3(0, 0, z), Camera.main.transform.position);
+            score += z < 12 ? 3 : 1;
+            Assert.Equal(score.ToString(), Scene.Score.text);
+        }
+    }
+
+    [Fact]
+    public void StartWritesPositionAndDieLoadsSceneAgain()
+    {
+        string path = Application.dataPath + "/Resources/Mytext.txt";
+        File.Delete(path);
+        Application.LoadLevel("scenes01");
+        Assert.Equal("(0.0, 1.0, 0.0)", File.ReadAllText(path));
+        Assert.Equal("0", Scene.Score.text);
+        Scene.Run("hit Ground");
+        Scene.Run("hit die");
+        Assert.Equal("0", Scene.Score.text);
+        Assert.Equal(new Vector3(0, 5, -10), Camera.main.transform.position);
+    }
+
+    [Fact]
+    public void ObstacleTurnsBackAndForward()
+    {
+        Rigidbody body = Scene.AI.GetComponent<Rigidbody>();
+        Assert.Equal(10, body.velocity.z);
+        Scene.Run("ai return_bord");
+        Assert.Equal(-10, body.velocity.z);
+        Scene.Run("ai go_bord");
+        Assert.Equal(10, body.velocity.z);
+    }
+
+    [Fact]
+    public void PlayerStopsWhilePanelShows()
+    {
+        MonoBehaviour script = Scene.Player.GetComponent<player>();
+        Scene.Succeed.SetActive(true);
+        Scene.Run("wait 1");
+        Assert.False(script.enabled);
+        Scene.Succeed.SetActive(false);
+        Scene.Run("wait 1");
+        Assert.True(script.enabled);
+    }
+}
