@@ -55,11 +55,13 @@ public static class Scene
         Socketclient upload = Upload.AddComponent<Socketclient>();
         upload.score_G = Score.gameObject;
         upload.succeed = Succeed;
+        upload.ip = "127.0.0.1";
         Verify = new GameObject("verify");
         Verify.AddComponent<Button>();
         socketyanzheng verify = Verify.AddComponent<socketyanzheng>();
         verify.score = Score;
         verify.Die_Text = dieText;
+        verify.ip = "127.0.0.1";
         Play(1);
     }
 

@@ -16,6 +16,7 @@ public class Socketclient : MonoBehaviour
  
     public GameObject score_G;
     public GameObject succeed;
+    public string ip = "203.0.113.10";
     public void Start()
     {
         Button btn = gameObject.GetComponent<Button>();
@@ -27,7 +28,7 @@ public class Socketclient : MonoBehaviour
         //创建socket对象
         Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         //用点点分十进制的ip地址实例化一个ip地址对象
-        IPAddress address = IPAddress.Parse("203.0.113.10");
+        IPAddress address = IPAddress.Parse(ip);
         //实例化一个端口对象
         EndPoint endpoint = new IPEndPoint(address, 8009);
         //连接服务器

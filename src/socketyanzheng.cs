@@ -13,6 +13,7 @@ public class socketyanzheng : MonoBehaviour
 {
     public Text score;
     public GameObject Die_Text;
+    public string ip = "203.0.113.10";
     IEnumerator Die()
     {
         Die_Text.SetActive(true);
@@ -28,7 +29,7 @@ public class socketyanzheng : MonoBehaviour
     {
         Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         //用点点分十进制的ip地址实例化一个ip地址对象
-        IPAddress address = IPAddress.Parse("203.0.113.10"); //这是服务器的ip
+        IPAddress address = IPAddress.Parse(ip); //这是服务器的ip
         //实例化一个端口对象
         EndPoint endpoint = new IPEndPoint(address, 8008);//这是服务器的端口   这里的ip端口没有服务器，自己需要新建服务器
         //连接服务器

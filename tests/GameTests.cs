@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -80,5 +83,39 @@ public class GameTests
         Scene.Succeed.SetActive(false);
         Scene.Run("wait 1");
         Assert.True(script.enabled);
+    }
+
+    [Fact]
+    public void UploadSendsScoreAndShowsSucceedFor5Seconds()
+    {
+        Assert.ThrowsAny<SocketException>(() => Scene.Run("click upload"));
+        Assert.False(Scene.Succeed.activeSelf);
+        TcpListener server = new(IPAddress.Loopback, 8009);
+        server.Start();
+        Scene.Run("click upload");
+        using TcpClient client = server.AcceptTcpClient();
+        server.Stop();
+        byte[] buffer = new byte[16];
+        Assert.Equal("0", Encoding.UTF8.GetString(buffer, 0, client.GetStream().Read(buffer)));
+        Scene.Run("wait 49");
+        Assert.True(Scene.Succeed.activeSelf);
+        Scene.Run("wait 2");
+        Assert.False(Scene.Succeed.activeSelf);
+    }
+
+    [Fact]
+    public void VerifyShowsWhatServerSends()
+    {
+        TcpListener server = new(IPAddress.Loopback, 8008);
+        server.Start();
+        Task serve = Task.Run(() =>
+        {
+            using TcpClient client = server.AcceptTcpClient();
+            client.GetStream().Write(Encoding.UTF8.GetBytes("42"));
+        });
+        Scene.Run("click verify");
+        serve.Wait();
+        server.Stop();
+        Assert.Equal("42", Scene.Score.text);
     }
 }
