@@ -108,13 +108,12 @@ public class GameTests
     {
         TcpListener server = new(IPAddress.Loopback, 8008);
         server.Start();
-        Task serve = Task.Run(() =>
+        _ = Task.Run(() =>
         {
             using TcpClient client = server.AcceptTcpClient();
             client.GetStream().Write(Encoding.UTF8.GetBytes("42"));
         });
         Scene.Run("click verify");
-        serve.Wait();
         server.Stop();
         Assert.Equal("42", Scene.Score.text);
     }
