@@ -38,7 +38,7 @@ public class Socketclient : MonoBehaviour
         // Connect and Send block the main thread; a refused connection throws here and the
         // coroutine never starts.
         socket.Send(System.Text.Encoding.UTF8.GetBytes(str));
-        // The socket is never closed, so each click leaves one connection open.
+        socket.Close();
         StartCoroutine(succe());
     }
     IEnumerator succe()

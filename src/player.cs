@@ -38,6 +38,7 @@ public class player : MonoBehaviour
         OnGround = true;  
         rbody = GetComponent<Rigidbody>();
         animator = GetComponent<Animator>();
+        score.text = "0";
         // Writes the start position as text into Resources/Mytext.txt, replacing the file on every
         // scene load.
         string opath = Start_Player.transform.position.ToString();
@@ -47,7 +48,6 @@ public class player : MonoBehaviour
         writer.Write(bytes, 0, bytes.Length);                          //將字符串轉化成字節類型，然後將bytes裡面的值寫到文檔中去
         writer.Close();                                                //關閉文檔
         writer.Dispose();                                              //對象資源釋放
-        score.text = "0";
     }    
     void Update()           
     {
@@ -105,9 +105,9 @@ public class player : MonoBehaviour
             UpdateCamera();
             increase++;
             score.text = increase.ToString();
-            // Compares against the platform just spawned, so landing within 12 of it adds 2 bonus
-            // points, 3 in total.
-            float i = Vector3.Distance(this.gameObject.transform.position, Table);
+            // Compares against the platform landed on, so landing within 12 of its centre adds 2
+            // bonus points, 3 in total.
+            float i = Vector3.Distance(this.gameObject.transform.position, other.transform.position);
             if (i < 12)
             {
                 increase = increase + 2;

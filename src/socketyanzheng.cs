@@ -7,7 +7,7 @@ using System.Text;
 using UnityEngine.UI;
 /// <summary>
 /// Button handler that reads text from the server and shows it as the score until the server closes
-/// the connection.
+/// the connection or sends nothing for half a second.
 /// </summary>
 public class socketyanzheng : MonoBehaviour 
 {
@@ -38,9 +38,9 @@ public class socketyanzheng : MonoBehaviour
         //从socket中接受数据到缓冲区，返回值代表 读到的字节数
         try
         {
-            // Receive blocks, so the game freezes until the server closes the connection; a count
-            // of 0 means it has closed.
-            while (true)
+            // Poll waits at most half a second for data, so a server that keeps the connection open
+            // stalls the game no longer than that; a count of 0 means it has closed.
+            while (socket.Poll(500000, SelectMode.SelectRead))
             {
                 int count = socket.Receive(buffer);
                 if (count == 0)
@@ -66,6 +66,7 @@ public class socketyanzheng : MonoBehaviour
         {
             { Debug.Log("shibai"); }
         }
+        socket.Close();
         
     }
 

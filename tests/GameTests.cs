@@ -33,7 +33,6 @@ public class GameTests
     [Fact]
     public void LandingSpawnsPlatformAheadMovesCameraAndScores()
     {
-        int score = 0;
         for (int i = 0; i < 20; i++)
         {
             Vector3 from = Scene.Platform().transform.position, camera = Camera.main.transform.position;
@@ -43,9 +42,11 @@ public class GameTests
             Assert.Equal("Ground", platform.name);
             Assert.InRange(z, 10, 19);
             Assert.Equal(camera + new Vector3(0, 0, z), Camera.main.transform.position);
-            score += z < 12 ? 3 : 1;
-            Assert.Equal(score.ToString(), Scene.Score.text);
+            Assert.Equal((3 * i + 3).ToString(), Scene.Score.text);
         }
+        Scene.Player.transform.position = Scene.Platform().transform.position + new Vector3(0, 1, 13);
+        Scene.Player.SendMessage("OnCollisionEnter", new Collision { gameObject = Scene.Platform() });
+        Assert.Equal("61", Scene.Score.text);
     }
 
     [Fact]
@@ -108,12 +109,12 @@ public class GameTests
     {
         TcpListener server = new(IPAddress.Loopback, 8008);
         server.Start();
-        _ = Task.Run(() =>
+        Task click = Task.Factory.StartNew(() => Scene.Run("click verify"), TaskCreationOptions.LongRunning);
+        using (TcpClient client = server.AcceptTcpClient())
         {
-            using TcpClient client = server.AcceptTcpClient();
             client.GetStream().Write(Encoding.UTF8.GetBytes("42"));
-        });
-        Scene.Run("click verify");
+            Assert.True(click.Wait(5000));
+        }
         server.Stop();
         Assert.Equal("42", Scene.Score.text);
     }
