@@ -20,9 +20,9 @@ public class Socketclient : MonoBehaviour
     public void Start()
     {
         Button btn = gameObject.GetComponent<Button>();
-        btn.onClick.AddListener(haha);
+        btn.onClick.AddListener(SendScore);
     }
-    public void haha()
+    public void SendScore()
     {
         Text text = score_G.GetComponent<Text>();
         //创建socket对象
@@ -39,9 +39,9 @@ public class Socketclient : MonoBehaviour
         // coroutine never starts.
         socket.Send(System.Text.Encoding.UTF8.GetBytes(str));
         socket.Close();
-        StartCoroutine(succe());
+        StartCoroutine(ShowSucceed());
     }
-    IEnumerator succe()
+    IEnumerator ShowSucceed()
     {
         
         succeed.SetActive(true);

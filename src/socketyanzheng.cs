@@ -23,9 +23,9 @@ public class socketyanzheng : MonoBehaviour
     void Start () 
     {
         Button btn = gameObject.GetComponent<Button>();
-        btn.onClick.AddListener(haha);
+        btn.onClick.AddListener(ReceiveScore);
     }
-    public void haha()
+    public void ReceiveScore()
     {
         Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         //用点点分十进制的ip地址实例化一个ip地址对象
