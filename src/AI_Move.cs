@@ -7,7 +7,7 @@ using UnityEngine;
 public class AI_Move : MonoBehaviour
 {
     private Rigidbody Myself;
-    private bool Reun;
+    private bool back;
     private bool go=true;
     void Start()
     {
@@ -18,10 +18,10 @@ public class AI_Move : MonoBehaviour
         // If neither flag is set the velocity is left as it was.
         if (go)
         {
-            transform.eulerAngles = new Vector3(0, 0, 0);
+            transform.eulerAngles = Vector3.zero;
            Myself.velocity = transform.forward * 10;
         }
-        else if (Reun)
+        else if (back)
         {
             transform.eulerAngles = new Vector3(0, 180, 0);
             Myself.velocity = transform.forward * 10;
@@ -31,13 +31,13 @@ public class AI_Move : MonoBehaviour
     {
         if (target.gameObject.tag == "return_bord")
         {
-            Reun = true;
+            back = true;
             go = false;
         }
         if (target.gameObject.tag == "go_bord")
         {
             go = true;
-            Reun = false;
+            back = false;
         }
     }
 }

@@ -7,6 +7,7 @@ namespace UnityEngine
 {
     public record struct Vector3(float x, float y, float z)
     {
+        public static Vector3 zero => new(0, 0, 0);
         public static Vector3 up => new(0, 1, 0);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
