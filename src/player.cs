@@ -13,8 +13,6 @@ public class player : MonoBehaviour
     {
         Start_Player = this.gameObject;
     }
-    private Vector3 cain;
-    private Vector3 Table;
     private float MinjumpPressure = 3f;
 
     public float MaxjumpPressure = 10f;
@@ -92,7 +90,6 @@ public class player : MonoBehaviour
         Vector3 a = new Vector3(0, 0, Z);
         newcube = Instantiate(Clone_all, trans + a, Clone_all.transform.rotation);
         newcube.name = "Ground";
-        Table = newcube.transform.position;
 
     }
     private void OnCollisionEnter(Collision other)      
@@ -125,9 +122,8 @@ public class player : MonoBehaviour
     }
     public void UpdateCamera()
     {
-        cain = Camera.main.transform.position;
         // Shifts the camera by the same Z as the platform spawn so the view keeps pace.
-        Camera.main.transform.position = cain + new Vector3(0, 0, Z);
+        Camera.main.transform.position += new Vector3(0, 0, Z);
     }
 
 }
