@@ -39,10 +39,10 @@ public class player : MonoBehaviour
         score.text = "0";
         // Writes the start position as text into Resources/Mytext.txt, replacing the file on every
         // scene load.
-        string opath = Start_Player.transform.position.ToString();
+        string position = Start_Player.transform.position.ToString();
         string path = Application.dataPath +  "/Resources/Mytext.txt";//創建文本路徑
         FileStream writer = File.Create(path);                         //創建一個寫入對象writer等於得到文檔的控制權限
-        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(opath);      //編碼實例化                                 
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(position);   //編碼實例化                                 
         writer.Write(bytes, 0, bytes.Length);                          //將字符串轉化成字節類型，然後將bytes裡面的值寫到文檔中去
         writer.Close();                                                //關閉文檔
         writer.Dispose();                                              //對象資源釋放
@@ -104,8 +104,8 @@ public class player : MonoBehaviour
             score.text = increase.ToString();
             // Compares against the platform landed on, so landing within 12 of its centre adds 2
             // bonus points, 3 in total.
-            float i = Vector3.Distance(this.gameObject.transform.position, other.transform.position);
-            if (i < 12)
+            float distance = Vector3.Distance(this.gameObject.transform.position, other.transform.position);
+            if (distance < 12)
             {
                 increase = increase + 2;
                 score.text = increase.ToString();
